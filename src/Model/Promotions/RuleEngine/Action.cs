@@ -1,0 +1,9 @@
+namespace Selnotec.Domain.Model.Promotions.RuleEngine
+{
+    /// <summary>
+    /// Empty type with no members.
+    /// </summary>
+    public class Action
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Selnotec.Domain.Model.Promotions.RuleEngine.Actions;
+
+namespace Selnotec.Domain.Model.Promotions.RuleEngine.Actions.Acts
+{
+    /// <summary>
+    /// Marker act with no members.
+    /// </summary>
+    public class GiftCardAct : IAct
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Selnotec.Domain.Model.Promotions.RuleEngine.Actions.Acts
+{
+    /// <summary>
+    /// An act with no members of its own.
+    /// </summary>
+    public class PriceMinusAct:IAct
+    {
+    }
+}

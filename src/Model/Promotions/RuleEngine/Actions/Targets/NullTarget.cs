@@ -1,0 +1,8 @@
+using Selnotec.Common;
+
+namespace Selnotec.Domain.Model.Promotions.RuleEngine.Actions.Targets
+{
+    public partial class NullTarget : ITarget
+    {
+    }
+}

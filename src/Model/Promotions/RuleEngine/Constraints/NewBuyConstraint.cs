@@ -1,0 +1,2 @@
+namespace Selnotec.Domain.Model.Promotions.RuleEngine.Constraints
+{}

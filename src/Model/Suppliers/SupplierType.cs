@@ -1,0 +1,27 @@
+using System.Data.SqlClient;
+using System.ComponentModel;
+using Selnotec.Domain.Model.Suppliers.RepoSpec;
+using Selnotec.Common;
+using Iesi.Collections.Generic;
+using Selnotec.Domain.Model.Dictionaries.RepoSpec;
+
+namespace Selnotec.Domain.Model.Suppliers
+{
+    /// <summary>
+    /// 供应商供应商
+    /// </summary>
+    public enum SupplierType
+    {
+        /// <summary>
+        /// 原料
+        /// </summary>
+        [Description("原料")]
+        material = 0,
+
+        /// <summary>
+        /// 成品
+        /// </summary>
+        [Description("成品")]
+        product = 1,
+    }
+}

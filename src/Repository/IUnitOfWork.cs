@@ -1,0 +1,22 @@
+using System;
+using Selnotec.Domain.Model.Dictionaries;
+using Selnotec.Domain.Model.Finance;
+using Selnotec.Domain.Model.Products;
+using Selnotec.Domain.Repository.Dictionaries;
+using Selnotec.Domain.Repository.Finance;
+using Selnotec.Domain.Repository.Products;
+using Selnotec.Services;
+
+namespace Selnotec.Domain.Repository
+{
+    /// <summary>
+    /// 事务上下文。
+    /// </summary>
+    public interface IUnitOfWork : IDisposable
+    {
+        /// <summary>
+        /// 提交本次事务。
+        /// </summary>
+        void Complete();
+    }
+}
