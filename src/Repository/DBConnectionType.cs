@@ -1,5 +1,4 @@
 using Selnotec.Domain.Model.Suppliers;
-using Selnotec.Domain.Model.Suppliers.RepoSpec;
 
 namespace Selnotec.Domain.Repository
 {

@@ -1,9 +1,5 @@
 using System;
-using Selnotec.Domain.Model.Dictionaries;
-using Selnotec.Domain.Model.Finance;
 using Selnotec.Domain.Model.Products;
-using Selnotec.Domain.Repository.Dictionaries;
-using Selnotec.Domain.Repository.Finance;
 using Selnotec.Domain.Repository.Products;
 using Selnotec.Services;
 

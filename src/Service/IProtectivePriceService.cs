@@ -1,6 +1,5 @@
 using Selnotec.Domain.Model.Promotions.RuleEngine;
 using Selnotec.Domain.Model.Products;
-using Selnotec.Domain.Model.Trades;
 
 namespace Selnotec.Domain.Service
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using System.Data.SqlClient;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using Selnotec.Services.Order;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Selnotec.ERP.Domain.Model;
 
 namespace Selnotec.Domain.Model.Products
 {

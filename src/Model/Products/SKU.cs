@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Iesi.Collections.Generic;
 using Selnotec.Common;
-using Selnotec.Domain.Model.Products.RepoSpec;
 
 namespace Selnotec.Domain.Model.Products
 {

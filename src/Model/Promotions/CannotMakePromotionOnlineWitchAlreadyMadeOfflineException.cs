@@ -1,11 +1,8 @@
 using Selnotec.Domain.Model.Orders;
-using Selnotec.Domain.Model.Orders.FreightDetailStrategies;
 using Selnotec.Domain.Model.Products;
-using Selnotec.Domain.Model.Promotions.BuyCriteria;
 using Selnotec.Domain.Model.Promotions.RuleEngine;
 using Selnotec.Util.Extensions;
 using Selnotec.Domain.Model.Promotions.RuleEngine.Constraints;
-using Selnotec.Domain.Model.Promotions.Suited;
 using Selnotec.Common;
 using Selnotec.Domain.Repository.Products;
 using Selnotec.Domain.Repository.Promotions;

@@ -73,7 +73,7 @@ namespace Selnotec.Domain.Model.Promotions
         /// <summary>
         /// A product is related if any criterion contains it and special offers are allowed for it.
         /// </summary>
-        public override bool IsRelatedProduct(Model.Products.Product product)
+        public override bool IsRelatedProduct(Product product)
         {
             foreach (CustomSuitPromotionCriteria criteria in Criterias)
             {

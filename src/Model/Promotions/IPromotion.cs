@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Iesi.Collections.Generic;
 using Selnotec.DataStructure.Collections;
-using Selnotec.Domain.Model.Promotions.Exception;
 using Selnotec.Domain.Model.Promotions.RuleEngine;
 
 namespace Selnotec.Domain.Model.Promotions

@@ -1,5 +1,4 @@
 using System;
-using Selnotec.Domain.Model.Promotions.CaculateMethod;
 using Selnotec.Util.Extensions;
 
 namespace Selnotec.Domain.Model.Promotions {
@@ -33,12 +32,12 @@ namespace Selnotec.Domain.Model.Promotions {
             {
                 // This parses the string as a PromotionUrlPosition value. A string that does not
                 // parse fails according to ToEnumValue's behaviour.
-                var promotionUrlEnum = (PromotionUrlPosition)promotionUrlPosition.ToEnumValue<PromotionUrlPosition>();
-                if ((promotionUrlEnum & PromotionUrlPosition.Promotee) == PromotionUrlPosition.Promotee)
+                var promotionUrlEnum = (Promotions.PromotionUrlPosition)promotionUrlPosition.ToEnumValue<Promotions.PromotionUrlPosition>();
+                if ((promotionUrlEnum & Promotions.PromotionUrlPosition.Promotee) == Promotions.PromotionUrlPosition.Promotee)
                     PromoteeUrl = promotionUrl;
-                if ((promotionUrlEnum & PromotionUrlPosition.Suggestion) == PromotionUrlPosition.Suggestion)
+                if ((promotionUrlEnum & Promotions.PromotionUrlPosition.Suggestion) == Promotions.PromotionUrlPosition.Suggestion)
                     SuggestUrl = promotionUrl;
-                if ((promotionUrlEnum & PromotionUrlPosition.SingleProductPage) == PromotionUrlPosition.SingleProductPage)
+                if ((promotionUrlEnum & Promotions.PromotionUrlPosition.SingleProductPage) == Promotions.PromotionUrlPosition.SingleProductPage)
                     ProductRelatedPromotionUrl = promotionUrl;
             }
         }

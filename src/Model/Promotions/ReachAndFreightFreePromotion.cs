@@ -1,11 +1,8 @@
 using System;
 using Selnotec.Domain.Model.Promotions;
-using Selnotec.Domain.Model.Promotions.CaculateMethod;
 using Selnotec.Common;
-using Selnotec.Common.Logging;
 using Common.Logging;
 using Selnotec.Services;
-using Selnotec.Util.Cache;
 
 namespace Selnotec.Domain.Model.Promotions {
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Selnotec.Common;
 
 namespace Selnotec.Domain.Model.Promotions
 {

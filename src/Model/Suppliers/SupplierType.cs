@@ -1,9 +1,6 @@
-using System.Data.SqlClient;
 using System.ComponentModel;
-using Selnotec.Domain.Model.Suppliers.RepoSpec;
 using Selnotec.Common;
 using Iesi.Collections.Generic;
-using Selnotec.Domain.Model.Dictionaries.RepoSpec;
 
 namespace Selnotec.Domain.Model.Suppliers
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Selnotec.Domain.Model.Exchange;
-using Selnotec.Domain.Model.Finance.RepoSpec;
 
 namespace Selnotec.Domain.Repository.Exchange
 {

@@ -1,6 +1,5 @@
 using Selnotec.Common;
 using Selnotec.Domain.Model.Orders;
-using Selnotec.Domain.Model.Orders.RepoSpec;
 
 namespace Selnotec.Domain.Repository.Orders
 {

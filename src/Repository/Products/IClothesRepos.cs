@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using Selnotec.Common;
 using Selnotec.Domain.Model.Promotions;
 using Selnotec.Domain.Model.Products;
-using Selnotec.Domain.Model.Products.RepoSpec;
 using Selnotec.Domain.Model.Products.Services.DTO;
 using Selnotec.ERP.Common.Data;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Selnotec.Domain.Model.Products;
-using Selnotec.Domain.Model.Products.RepoSpec;
 
 namespace Selnotec.Domain.Repository.Products
 {

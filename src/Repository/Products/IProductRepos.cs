@@ -4,7 +4,6 @@ using System.Data;
 using Selnotec.Domain.Model.Products;
 using Selnotec.Domain.Model.Promotions.RuleEngine;
 using Selnotec.Domain.Model.Purchase;
-using System.Data.SqlClient;
 using Selnotec.Domain.Model.Products.Services.DTO;
 using Selnotec.Domain.Model;
 

@@ -1,4 +1,3 @@
-using System.Data.SqlClient;
 using System.Collections.Generic;
 namespace Selnotec.Domain.Repository.Promotions
 {

@@ -192,7 +192,7 @@ namespace Selnotec.Domain.Model.Products.Services {
         /// <param name="isSpe">是否特供.</param>
         public void UpdateSetting(string productCode, decimal vprice, decimal price,
                                    bool isOff, bool isDuanMa, bool isSpe) {
-            throw new Exception("The method or operation is not implemented.");
+            productRepos.UpdateSetting(productCode, vprice, price, isOff, isDuanMa, isSpe);
         }
 
         /// <summary>
@@ -423,6 +423,15 @@ namespace Selnotec.Domain.Model.Products.Services {
         /// <param name="skuList"></param>
         public void SaveBarCode(IList<SKU> skuList) {
             clothesRepos.SaveBarCode(skuList);
+        }
+
+        /// <summary>
+        /// 更新货品码尺寸
+        /// </summary>
+        /// <param name="skuId">货品码</param>
+        /// <param name="newSize">要修改到的尺寸</param>
+        public void UpdateSize(string skuId, PropertyValue newSize) {
+            clothesRepos.UpdateSize(skuId, newSize);
         }
 
         #endregion

@@ -15,6 +15,26 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
 
         #region IAction 成员
 
+        public ITarget Target
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+            set
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        public List<IAct> Acts
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+        }
+
         /// <summary>
         /// 选择Buyset里的商品自动加减价要求Buyset里面出去类别的商品总数要大于1
         /// </summary>

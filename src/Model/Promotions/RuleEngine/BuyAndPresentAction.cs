@@ -2,7 +2,6 @@ using Common.Logging;
 using System;
 using System.Collections.Generic;
 using Selnotec.Domain.Model;
-using Selnotec.Domain.Promotions;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine
 {

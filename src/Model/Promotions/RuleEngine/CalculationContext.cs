@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Selnotec.Domain.Model.Commodities;
-using Selnotec.Domain.Model.Customers;
 
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine

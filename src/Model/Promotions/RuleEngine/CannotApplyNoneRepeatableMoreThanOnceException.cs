@@ -7,5 +7,11 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
     /// </summary>
     public class CannotApplyNoneRepeatableMoreThanOnceException : Exception
     {
+        private ICalculationContext context;
+
+        public CannotApplyNoneRepeatableMoreThanOnceException(ICalculationContext context)
+        {
+            this.context = context;
+        }
     }
 }

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Spring.Util;
 using Selnotec.Domain.Model.Orders;
 using Selnotec.Domain.Model.Products;
-using Selnotec.Domain.Model.Promotions.BuyCriteria;
 using Selnotec.Domain.Model.Promotions.RuleEngine.Actions;
 using Selnotec.Domain.Model.Promotions.RuleEngine.Constraints;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Selnotec.Common;
 using Selnotec.Domain.Model.Orders;
-using Selnotec.Domain.Model.Orders.FreightDetailStrategies;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Selnotec.Domain.Model;
-using Selnotec.Domain.Promotions;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Selnotec.Domain.Model;
-using Selnotec.Domain.Promotions;
 using Selnotec.Util.Extensions.Collections;
 using Selnotec.Util.Extensions;
 

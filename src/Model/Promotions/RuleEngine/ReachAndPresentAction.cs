@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Selnotec.Util.Extensions;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine
@@ -12,6 +13,26 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
         }
 
         #region IAction 成员
+
+        public ITarget Target
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+            set
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        public List<IAct> Acts
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+        }
 
         public void Act(ICalculationContext context, Cart cart)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Common.Logging;
-using Selnotec.Domain.ValueObject.PromotionActivitys;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine
 {

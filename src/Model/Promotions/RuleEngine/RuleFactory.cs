@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Selnotec.Domain.Model.Promotions.BuyCriteria;
 using Selnotec.Domain.Model.Promotions.RuleEngine.Constraints;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine
@@ -81,12 +80,12 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
                 // A null promotion yields a rule with no actions, so applying it changes nothing.
                 rule.Actions.Clear();    // return empty rule.
             }
-            else if (promotion is Suited.CustomSuitPromotion)
+            else if (promotion is CustomSuitPromotion)
             {
                 // Custom suits only get a validity constraint and no actions; priority 100 is the
                 // lowest number in this factory.
                 rule.Priority = 100;
-                Suited.CustomSuitPromotion csp = (Suited.CustomSuitPromotion)promotion;
+                CustomSuitPromotion csp = (CustomSuitPromotion)promotion;
                 rule.Constraint(new CustomSuitIsValidConstraint(csp));
                 rule.Actions.Clear();    // return empty rule.
             }

@@ -13,6 +13,26 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
 
         #region IAction 成员
 
+        public ITarget Target
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+            set
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        public List<IAct> Acts
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+        }
+
         public void Act(ICalculationContext context, Cart cart)
         {
             // The table value is used as a price multiplier. For example, 0.9 on a 200.00 subtotal

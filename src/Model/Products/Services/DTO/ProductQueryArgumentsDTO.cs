@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Selnotec.Common.Utility.Extensions;
 
 namespace Selnotec.Domain.Model.Products.Services.DTO
 {

@@ -1,7 +1,6 @@
 using System;
 using Common.Logging;
 using Selnotec.Domain.Model.Promotions.RuleEngine;
-using Selnotec.Domain.Model.Promotions.RuleEngine.Exceptions;
 
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine.Constraints {

@@ -1,4 +1,3 @@
-using Selnotec.Domain.Model.Customers;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine.Constraints
 {

@@ -1,7 +1,6 @@
 using Common.Logging;
 
 
-using Selnotec.Domain.Model.Customers;
 
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine.Constraints

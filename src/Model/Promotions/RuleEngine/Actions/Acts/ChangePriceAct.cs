@@ -1,4 +1,3 @@
-using Selnotec.Domain.Model.Commodities;
 using Selnotec.Domain.Model.Promotions.RuleEngine;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine.Actions.Acts

@@ -4,5 +4,9 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine.Actions.Targets
 {
     public partial class NullTarget : ITarget
     {
+        public ITarget Each()
+        {
+            return this;
+        }
     }
 }

@@ -8,5 +8,9 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine.Actions.Targets
     /// </summary>
     public class ProductTarget : ITarget
     {
+        public ITarget Each()
+        {
+            return this;
+        }
     }
 }

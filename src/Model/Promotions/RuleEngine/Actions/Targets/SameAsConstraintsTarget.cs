@@ -5,5 +5,9 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine.Actions.Targets
     /// </summary>
     public class SameAsConstraintsTarget : ITarget
     {
+        public ITarget Each()
+        {
+            return this;
+        }
     }
 }

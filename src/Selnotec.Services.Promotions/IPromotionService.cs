@@ -1,0 +1,9 @@
+namespace Selnotec.Services.Promotions
+{
+    /// <summary>
+    /// 促销服务
+    /// </summary>
+    public interface IPromotionService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Selnotec.Domain.Service
+{
+    public interface IGlobalContext
+    {
+    }
+}
