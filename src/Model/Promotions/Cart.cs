@@ -366,9 +366,9 @@ namespace Selnotec.Domain.Model.Promotions
                         selectedPresentCandidate.Promotee.Id.Equals(presentNeedToAdd.Promotee.Id) &&
                         presentNeedToAdd.SelectionOptions.Exists(criteria =>
                         {
-                            // A removed present with no chosen SKU cannot match by product; the
-                            // fallback lookup handles it.
-                            if (string.IsNullOrEmpty(selectedPresentCandidate.Selected.SKU))
+                            // A removed present with no selection or no chosen SKU cannot match by
+                            // product; the fallback lookup handles it.
+                            if (selectedPresentCandidate.Selected == null || string.IsNullOrEmpty(selectedPresentCandidate.Selected.SKU))
                             {
                                 return false;
                             }
@@ -392,7 +392,7 @@ namespace Selnotec.Domain.Model.Promotions
            if (selectedIndex < 0)
            {
                //fill selected info
-               selectedIndex = removedPresents.FindIndex(selectedPresentCandidate => string.IsNullOrEmpty(selectedPresentCandidate.Selected.SKU) &&
+               selectedIndex = removedPresents.FindIndex(selectedPresentCandidate => (selectedPresentCandidate.Selected == null || string.IsNullOrEmpty(selectedPresentCandidate.Selected.SKU)) &&
                     selectedPresentCandidate.Id == presentNeedToAdd.Id );
            }
             

@@ -322,12 +322,12 @@ namespace Selnotec.Domain.Model.Promotions
         /// <summary>
         /// Returns the flags that are in oldType but not in newType, as an enum string, or "" if
         /// none were removed. Example: old A|B, new B|C gives A. Both strings must parse as
-        /// SpecialOfferType.
+        /// SpecialOfferType; an unset one means no restriction and is read as All.
         /// </summary>
         private static string RemovedAllowedSpecialOfferTypes(string oldType, string newType)
         {
-            var oldAllowedTypes = (SpecialOfferType) Enum.Parse(typeof (SpecialOfferType), oldType);
-            var newAllowedTypes = (SpecialOfferType) Enum.Parse(typeof (SpecialOfferType), newType);
+            var oldAllowedTypes = string.IsNullOrEmpty(oldType) ? SpecialOfferType.All : (SpecialOfferType) Enum.Parse(typeof (SpecialOfferType), oldType);
+            var newAllowedTypes = string.IsNullOrEmpty(newType) ? SpecialOfferType.All : (SpecialOfferType) Enum.Parse(typeof (SpecialOfferType), newType);
             var result = ((oldAllowedTypes ^ newAllowedTypes)
                           & oldAllowedTypes);
             if (result != SpecialOfferType.None)
@@ -338,27 +338,28 @@ namespace Selnotec.Domain.Model.Promotions
         }
 
         /// <summary>
-        /// An empty new list replaces the old one without further checks. Otherwise the old list
-        /// must be non-empty and every old id must still be present.
+        /// Before the promotion has been online, or when the new list is empty, the new list
+        /// replaces the old one without further checks. Otherwise the old list must be non-empty
+        /// and every old id must still be present.
         /// </summary>
         private
             void changeForMediumIds(
             IPromotion newPromotion)
         {
-            if (newPromotion.ForMediumIds.Count == 0)
+            if (!IsEverOnline || newPromotion.ForMediumIds.Count == 0)
             {
                 forMediumIds = newPromotion.ForMediumIds;
             }
             else
             {
-                if (forMediumIds.Count == 0 && newPromotion.ForMediumIds.Count > 0)
+                if (ForMediumIds.Count == 0 && newPromotion.ForMediumIds.Count > 0)
                 {
                     throw new CannotChangePromotionException(
                         "Can not change null MediumIds for onlined promotion!",
                         this, newPromotion);
                 }
 
-                var oldSet = new Iesi.Collections.Generic.HashedSet<string>(forMediumIds);
+                var oldSet = new Iesi.Collections.Generic.HashedSet<string>(ForMediumIds);
                 var newSet = new Iesi.Collections.Generic.HashedSet<string>(newPromotion.ForMediumIds);
 
                 Iesi.Collections.Generic.Set<string> removedSet = oldSet - newSet;

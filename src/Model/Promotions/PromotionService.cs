@@ -356,6 +356,7 @@ namespace Selnotec.Domain.Model.Promotions
             addRuleForCustomSuitsValidation(allRules);
 
             addRuleForVIPCustomerPromotion(allRules);
+            addRuleForMediumDiscountPromotion(allRules);
             
             Cart processedCart = processCartUsingRules(cart, allRules);
 

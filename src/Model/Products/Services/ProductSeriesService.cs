@@ -16,7 +16,7 @@ namespace Selnotec.Domain.Model.Products.Services
 		}
 
 	    /// <summary>
-	    /// Returns false and adds nothing when a series with the same name already exists in the
+	    /// Returns true and adds nothing when a series with the same name already exists in the
 	    /// same category, so the same name may appear under different categories.
 	    /// </summary>
 	    public bool Create(ProductSeries model, string recorder)
@@ -24,12 +24,12 @@ namespace Selnotec.Domain.Model.Products.Services
 	        // Reads model.Category.Id, so the model must carry a category before Create is called.
 	        if (repos.IsExists(model.Name, model.Category.Id))
 	        {
-	            return false;
+	            return true;
 	        }
 	        else
 	        {
 	            repos.Add(model, recorder);
-	            return true;
+	            return false;
 	        }
 	    }
 
