@@ -15,22 +15,19 @@ namespace Selnotec.Domain.Tests
     /// A fake of any repository or service interface the caller hands in: it records each call and
     /// answers with what the test set for that member name, else with the default of its type.
     /// </summary>
-    public class Fake<T> : DispatchProxy where T : class
+    public class Fake : DispatchProxy
     {
         public readonly List<KeyValuePair<string, object[]>> Calls = new List<KeyValuePair<string, object[]>>();
         public readonly Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>();
 
-        public static Fake<T> Create()
+        public static T Of<T>(out Fake fake) where T : class
         {
-            return (Fake<T>)(object)Create<T, Fake<T>>();
+            T proxy = Create<T, Fake>();
+            fake = (Fake)(object)proxy;
+            return proxy;
         }
 
-        public T Object
-        {
-            get { return (T)(object)this; }
-        }
-
-        public Fake<T> Answer(string member, Func<object[], object> answer)
+        public Fake Answer(string member, Func<object[], object> answer)
         {
             Answers[member] = answer;
             return this;
@@ -49,6 +46,13 @@ namespace Selnotec.Domain.Tests
         protected override object Invoke(MethodInfo method, object[] args)
         {
             Calls.Add(new KeyValuePair<string, object[]>(method.Name, args));
+            ParameterInfo[] parameters = method.GetParameters();
+            for (int i = 0; i < args.Length; i++)
+            {
+                Type type = parameters[i].ParameterType.GetElementType();
+                if (parameters[i].IsOut && args[i] == null && type.IsValueType)
+                    args[i] = Activator.CreateInstance(type);
+            }
             Func<object[], object> answer;
             if (Answers.TryGetValue(method.Name, out answer))
                 return answer(args);
