@@ -12,7 +12,6 @@ namespace Selnotec.DataStructure.Collections
     /// BinaryFormatter copies as a Dictionary.
     /// </summary>
     [Serializable]
-    [XmlRoot("dictionary")]
     public class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TValue>, IXmlSerializable
     {
         public SerializableDictionary()
