@@ -236,6 +236,17 @@ namespace Selnotec.Domain.Tests
 
             Assert.Equal(190m, cart.Items[0].Product.Price);
             Assert.Contains(cart.Promotees, p => p.Id == "Reserved050" && p.Discount == 10m);
+
+            Shop noChannel = new Shop();
+            noChannel.Discounts.TenPaySourceId = null;
+            noChannel.Discounts.TenPayDiscount = 0.95m;
+            Cart unmatched = Shop.Cart("Normal", Shop.Line("A", 200m, 1), Shop.Line("B", 80m, 1));
+            unmatched.Buyer.MediumId = "tenpay";
+
+            noChannel.Service.ProcessCart(unmatched);
+
+            Assert.Equal(new[] { 200m, 80m }, unmatched.Items.Select(i => i.Product.Price));
+            Assert.DoesNotContain(unmatched.Promotees, p => p.Id == "Reserved050");
         }
 
         [Fact]

@@ -709,13 +709,13 @@ namespace Selnotec.Domain.Model.Promotions
             promotion.Id = "Reserved050";
             promotion.Name = "For private internal use for medium customer discount.";
 
-            string sourceId = VIPAndMediumDiscountRepos.GetTenPaySourceId().ToLower();
+            string sourceId = VIPAndMediumDiscountRepos.GetTenPaySourceId();
             decimal discount = VIPAndMediumDiscountRepos.GetTenPayDiscount();
             // The medium rule is not added when either value is missing or the discount is zero.
             if (string.IsNullOrEmpty(sourceId) || discount == 0)
                 return;
 
-            promotion.MediumDiscountTable.Add(sourceId, discount);
+            promotion.MediumDiscountTable.Add(sourceId.ToLower(), discount);
             Rule rule = new Rule(promotion);
             rule.Priority = 600;
             rule.Constraint(new MediumDiscountConstraint(promotion));
