@@ -62,6 +62,13 @@ namespace Selnotec.Domain.Tests
             Assert.Equal(3, suit.Product.Amount);
             Assert.Equal(66.67m, suit.Product.Price);
             Assert.Equal(100m, cart.MoreBuyBoreDiscount);
+
+            Cart alreadyShared = Shop.Cart("Normal", Shop.Line("A", 100m, 2));
+            Product.ShareDiscount(new[] { alreadyShared.Items[0].Product }, 20m);
+            promotion.PriceTable.Add(2, 150m);
+            shop.Service.ProcessCart(alreadyShared);
+
+            Assert.Equal(75m, Assert.Single(alreadyShared.AutoSuits).Product.SalePrice);
         }
 
         static BuyAndPresentPromotion BuyTwoGetPresent(bool moreBuyMorePresent)
@@ -154,6 +161,20 @@ namespace Selnotec.Domain.Tests
 
             Assert.Equal("BCS`0", Assert.Single(two.Presents).Id);
             Assert.Empty(one.Presents);
+
+            Shop zeroAmount = new Shop();
+            zeroAmount.Online(SuitOfTwo("S1"));
+            BuyCustomSuitAndPresentPromotion zero = new BuyCustomSuitAndPresentPromotion { Id = "BCZ", CustomSuitSet = promotion.CustomSuitSet };
+            zero.BuyCriteria.Groups.Add(new BuyCriteriaGroup { Amount = 0, CriteriaSet = Shop.Set("A") });
+            zero.Presents.Add(Shop.Present("G"));
+            zeroAmount.Online(zero);
+            Cart withA = Shop.Cart("Normal", Shop.Line("A", 10m, 1));
+            withA.CustomSuits.Add(CartSuit("S1", 1));
+            withA.CustomSuits.Add(CartSuit("S1", 2));
+            zeroAmount.Service.ProcessCart(withA);
+
+            Assert.Empty(withA.Presents);
+            Assert.Empty(withA.Items[0].Promoters);
         }
 
         [Fact]

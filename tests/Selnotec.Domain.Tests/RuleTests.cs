@@ -26,10 +26,11 @@ namespace Selnotec.Domain.Tests
         {
             ProductSet set = new ProductSet { ProductIds = { "A" }, CategoryIds = { "C1" } };
 
-            set.ChangeOnlinedTo(new ProductSet { ProductIds = { "A", "B" }, CategoryIds = { "C1", "C2" }, IsSupportFreeForSwap = true });
+            set.ChangeOnlinedTo(new ProductSet { ProductIds = { "A", "B" }, CategoryIds = { "C1", "C2" }, ProductIdsForCategoryChange = { "X" }, IsSupportFreeForSwap = true });
 
             Assert.Equal(new[] { "A", "B" }, set.ProductIds);
             Assert.Equal(new[] { "C1", "C2" }, set.CategoryIds);
+            Assert.True(set.Contains(Shop.Product("X", 1m, 1, "C9")));
             Assert.True(set.IsSupportFreeForSwap);
         }
 
@@ -41,6 +42,15 @@ namespace Selnotec.Domain.Tests
             Assert.True(set.Contains(Shop.Product("A", 1m, 1, "C9")));
             Assert.True(set.Contains(new Product { Id = "B", Categories = new List<string> { "C9", "027" } }));
             Assert.False(set.Contains(Shop.Product("B", 1m, 1, "27")));
+        }
+
+        [Fact]
+        public void CategoryListConstraintMatchesOnlyItemsOfItsCategories()
+        {
+            ICalculationContext context = new CalculationContext { Cart = Shop.Cart("Normal", Shop.Line("A", 10m, 1, "C2"), Shop.Line("B", 10m, 1, "C1")) };
+
+            Assert.True(new ProductListByCategoryConstraint(new[] { "C1" }).Evaluate(context));
+            Assert.Equal("B", Assert.Single(context.Matches).Product.Id);
         }
 
         [Fact]
@@ -83,6 +93,7 @@ namespace Selnotec.Domain.Tests
             Assert.True(both.isAllowWithSpecialOfferFor(product));
             Assert.True(timeLimitedOnly.isAllowWithSpecialOfferFor(new Product { SpecialOfferType = "None" }));
             Assert.True(timeLimitedOnly.isAllowWithSpecialOfferFor(new Product()));
+            Assert.True(timeLimitedOnly.isAllowWithSpecialOfferFor(new Product { SpecialOfferType = "SpecialPrice" }));
         }
 
         [Fact]

@@ -55,9 +55,7 @@ namespace Selnotec.Domain.Model.Promotions
 
         public override bool IsRelatedProduct(Product product)
         {
-            // Reads the field, not the BuySet property, so it throws when no set was ever assigned
-            // or read.
-            if (buySet.Contains(product))
+            if (BuySet.Contains(product))
             {
                 if (isAllowWithSpecialOfferFor(product))
                 {

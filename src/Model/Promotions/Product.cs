@@ -230,15 +230,13 @@ namespace Selnotec.Domain.Model.Promotions
                 decimal oldSalePrice = product.Price;
                 
                 // Example: a remainder of 0.03 over a quantity of 2 rounds to 0.02 each, and 0.04
-                // does not equal 0.03.
-                product.sharedDiscount += Math.Round(remainder / product.Amount, 2);
-                // When the result is false, sharedDiscount has already been raised and reach or
-                // VIP is not updated.
+                // does not equal 0.03; then nothing is changed and the result is false.
                 if (Math.Round(remainder / product.Amount, 2) * product.Amount != remainder)
                 {
                     // 分配不成功 直接false
                     return false;
                 }
+                product.sharedDiscount += Math.Round(remainder / product.Amount, 2);
                 decimal sd = (oldSalePrice - product.Price) * product.Amount;
                 switch (discountType)
                 {

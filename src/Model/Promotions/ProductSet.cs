@@ -127,10 +127,10 @@ namespace Selnotec.Domain.Model.Promotions
                     , this, set);
             }
             IsSupportFreeForSwap = set.IsSupportFreeForSwap;
-            // Takes the other set's lists by reference, not by copy. ProductIdsForCategoryChange
-            // is checked above but not replaced.
+            // Takes the other set's lists by reference, not by copy.
             ProductIds = set.ProductIds;
             CategoryIds = set.CategoryIds;
+            ProductIdsForCategoryChange = set.ProductIdsForCategoryChange;
         }
     }
 }

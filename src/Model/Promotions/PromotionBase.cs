@@ -209,7 +209,7 @@ namespace Selnotec.Domain.Model.Promotions
 
                 //如果产品的特价类型里有任何一个需要淘汰的类型的话
                 if (
-                    (productOfferType & (SpecialOfferType.SpecialPromotion |
+                    (productOfferType & ~(SpecialOfferType.SpecialPromotion |
                                          SpecialOfferType.TimeLimited
                                          | SpecialOfferType.ShotInSize
                                          | SpecialOfferType.TimeAmountLimited

@@ -59,9 +59,6 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
         {
             int groupCount = buyCustomSuitAndPresentPromotion.BuyCriteria.Groups.Count;
             
-            //添加促销信息
-            addPromotersForMatches(cart, context);
-            
             int presentBatchCount = 0;
             int suitAmount = buyCustomSuitAndPresentPromotion.CustomSuitSet.Amount;
             if (suitAmount <= 0)
@@ -75,8 +72,7 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
             // Example: 5 matched suits with a suit amount of 2 gives 2 batches.
             int matchSuitAmount =context.CustomSuitMatches.Count / suitAmount ;
 
-            // More than one group is logged and rejected, and this happens after promoters have
-            // already been added.
+            // More than one group is logged and rejected before any promoter is added.
             if (groupCount > 1)
             {
                 logger.Error(string.Format("Promotion(id:{0},name:{1}) defination is invalid: !Other({2}) than 1 BuyCriteriaGroup is configured",
@@ -93,15 +89,25 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
             {
                 int matchProductAmount = 0;
                 int buyCriteriaProductAmount = buyCustomSuitAndPresentPromotion.BuyCriteria.Groups[0].Amount;
+                // A zero amount would divide by zero below, so it is rejected here.
+                if (buyCriteriaProductAmount < 1)
+                {
+                    logger.Error(string.Format("Promotion(id:{0},name:{1}) defination is invalid: {2}!",
+                        buyCustomSuitAndPresentPromotion.Id,
+                        buyCustomSuitAndPresentPromotion.Name,
+                        "条件商品数量不能为零"));
+                    return;
+                }
                 foreach (CartItem match in context.Matches)
                 {
                     matchProductAmount += match.Product.Amount;
                 }
-                // Here a zero group amount is not checked, so it would divide by zero.
                 presentBatchCount = matchProductAmount / buyCriteriaProductAmount;
                 presentBatchCount = Math.Min(presentBatchCount, matchSuitAmount);
             }
 
+            //添加促销信息
+            addPromotersForMatches(cart, context);
             
 
             //如果不支持multiple则最多送一份赠品

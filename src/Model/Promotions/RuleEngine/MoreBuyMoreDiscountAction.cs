@@ -326,7 +326,7 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
             decimal priceTotal = 0;
             foreach (CartItem item in group)
             {
-                priceTotal += item.Product.Amount * item.Product.Price;
+                priceTotal += item.Product.Amount * item.Product.SalePrice;
             }
             decimal error = total - priceTotal;
             if (error != 0)

@@ -18,7 +18,7 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine.Constraints
         public ProductListByCategoryConstraint(IEnumerable<string> categories) : this(categories, 1) { }
 
         /// <summary>
-        /// Adds cart items to context.Matches and returns true once exactly `amount` items have
+        /// Adds cart items of any listed category to context.Matches and returns true once exactly `amount` items have
         /// been counted. With an empty category list nothing is ever counted. An amount of 0 or
         /// less never equals the count, so the result is false.
         /// </summary>
@@ -30,6 +30,7 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine.Constraints
             {
                 foreach (var category in categories)
                 {
+                    if (item.Product.Categories.Contains(category))
                     {
                         matches.Add(item);
                         count++;
