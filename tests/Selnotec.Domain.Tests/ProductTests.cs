@@ -219,7 +219,8 @@ namespace Selnotec.Domain.Tests
             Assert.Equal(2, accounts.Names.Count(n => n == "SaveOrCreate"));
             Assert.Equal(new[] { "List", "Refunded", "Refunded" }, dal.Names);
             Assert.Equal(new[] { 1 }, calledBack);
-            Assert.Equal(2, unitOfWorkFactory.Created.Count(u => u.Completed && u.Disposed));
+            Assert.Equal(new[] { true, false }, unitOfWorkFactory.Created.Select(u => u.Completed));
+            Assert.All(unitOfWorkFactory.Created, u => Assert.True(u.Disposed));
         }
 
         [Fact]

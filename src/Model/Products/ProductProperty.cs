@@ -54,8 +54,7 @@ namespace Selnotec.Domain.Model.Products
             Accesssory = 10}
 
         /// <summary>
-        /// Filled lazily by InputModes. Filling is not locked, so two threads reading it at the
-        /// same time could add entries twice.
+        /// Filled lazily by InputModes, under a lock so that two first readers fill it once.
         /// </summary>
         private static readonly List<KeyValuePair<short, string>> inputModes = new List<KeyValuePair<short, string>>(); 
 
@@ -254,7 +253,7 @@ namespace Selnotec.Domain.Model.Products
         public string InputValue
         {
             // Text modes return the stored text. Other modes join the option values, each followed
-            // by a space, and need Options to be non-null.
+            // by a space; with no Options the result is empty.
             get
             {
                 if (inputMode == TextBoxMode || inputMode == MultiTextBoxMode)
@@ -264,7 +263,7 @@ namespace Selnotec.Domain.Model.Products
                 else
                 {
                     StringBuilder sb = new StringBuilder();
-                    foreach (PropertyValue sp in options)
+                    foreach (PropertyValue sp in options ?? new List<PropertyValue>())
                     {
                         sb.Append(sp.Value);
                         sb.Append(" ");
@@ -317,12 +316,15 @@ namespace Selnotec.Domain.Model.Products
             get
             {
                 // Lists types 1 to 4 only, matching the PropertyType values apart from Accesssory.
-                if (propertyTypes.Count == 0)
+                lock (propertyTypes)
                 {
-                    propertyTypes.Add(new KeyValuePair<short, string>(1, "产品系列属性"));
-                    propertyTypes.Add(new KeyValuePair<short, string>(2, "产品属性"));
-                    propertyTypes.Add(new KeyValuePair<short, string>(3, "商品属性"));
-                    propertyTypes.Add(new KeyValuePair<short, string>(4, "其他属性"));
+                    if (propertyTypes.Count == 0)
+                    {
+                        propertyTypes.Add(new KeyValuePair<short, string>(1, "产品系列属性"));
+                        propertyTypes.Add(new KeyValuePair<short, string>(2, "产品属性"));
+                        propertyTypes.Add(new KeyValuePair<short, string>(3, "商品属性"));
+                        propertyTypes.Add(new KeyValuePair<short, string>(4, "其他属性"));
+                    }
                 }
                 return propertyTypes;
             }
@@ -336,12 +338,15 @@ namespace Selnotec.Domain.Model.Products
         {
             get
             {
-                if (inputModes.Count == 0)
+                lock (inputModes)
                 {
-                    inputModes.Add(new KeyValuePair<short, string>(1, "单选（下拉列表）"));
-                    inputModes.Add(new KeyValuePair<short, string>(2, "多选"));
-                    inputModes.Add(new KeyValuePair<short, string>(3, "单行文本"));
-                    inputModes.Add(new KeyValuePair<short, string>(4, "多行文本"));
+                    if (inputModes.Count == 0)
+                    {
+                        inputModes.Add(new KeyValuePair<short, string>(1, "单选（下拉列表）"));
+                        inputModes.Add(new KeyValuePair<short, string>(2, "多选"));
+                        inputModes.Add(new KeyValuePair<short, string>(3, "单行文本"));
+                        inputModes.Add(new KeyValuePair<short, string>(4, "多行文本"));
+                    }
                 }
                 return inputModes;
             }

@@ -72,14 +72,13 @@ namespace Selnotec.Domain.Model.Products
                         // The balance change and its log entry are saved before the row is marked
                         // refunded.
                         accountRepos.SaveOrCreate(virtualAccount);
-                        // The callback only runs when Refunded reports success. The unit of work
-                        // is completed either way.
+                        // The callback runs, and the unit of work is completed, only when Refunded
+                        // reports success; otherwise the deposit is not committed.
                         if (protectiveDalService.Refunded(protectivePrice.AutoId))
                         {
                             callback(protectivePrice.AutoId);
+                            uow.Complete();
                         }
-
-                        uow.Complete();
                     }
                 }
             }
