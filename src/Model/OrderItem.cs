@@ -106,9 +106,8 @@ namespace Selnotec.Domain.Model
 
 		public override int GetHashCode()
 		{
-			// Uses the reference hash, so two items that are Equal usually hash differently;
-			// hashed collections will not treat them as duplicates.
-			return base.GetHashCode();
+			// Built from the same Order reference and product id that Equals compares.
+			return (order == null ? 0 : order.GetHashCode()) ^ (productId == null ? 0 : productId.GetHashCode());
 		}
 	}
 }

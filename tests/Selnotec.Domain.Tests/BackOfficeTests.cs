@@ -149,6 +149,18 @@ namespace Selnotec.Domain.Tests
         }
     }
 
+    public class OrderItemTests
+    {
+        [Fact]
+        public void ItemsOfTheSameOrderAndProductAreOneKeyInAHashSet()
+        {
+            Model.Order order = new Model.Order();
+            HashSet<Model.OrderItem> items = new HashSet<Model.OrderItem> { new Model.OrderItem { Order = order, ProductId = "P1" }, new Model.OrderItem { Order = order, ProductId = "P1" } };
+
+            Assert.Single(items);
+        }
+    }
+
     public class LocationTests
     {
         [Fact]
