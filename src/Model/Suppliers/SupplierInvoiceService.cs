@@ -34,10 +34,10 @@ namespace Selnotec.Domain.Model.Suppliers
             // run in this order, so the first one that fails decides which exception is thrown.
             if (invoice == null) throw new ArgumentNullException("invoice");
             if (invoice.Amount <= 0) throw new ArgumentException("发票金额必须为正数");
-            if (invoice.Recorder == null || invoice.Recorder.Trim() == string.Empty) throw new ArgumentException("录入人不能为空");
+            if (string.IsNullOrWhiteSpace(invoice.Recorder)) throw new ArgumentException("录入人不能为空");
             // Supplier ids start at 1, so 0 means no supplier was given.
             if (invoice.SupplierId < 1) throw new ArgumentException("供应商ID未提供");
-            if (invoice.InvoiceNo == null || invoice.InvoiceNo.Trim() == string.Empty) throw new ArgumentException("发票编号不能为空");
+            if (string.IsNullOrWhiteSpace(invoice.InvoiceNo)) throw new ArgumentException("发票编号不能为空");
 
             this.repos.Add(invoice);
 
