@@ -320,10 +320,10 @@ namespace Selnotec.Domain.Model.Products
                 {
                     if (propertyTypes.Count == 0)
                     {
-                        propertyTypes.Add(new KeyValuePair<short, string>(1, "产品系列属性"));
-                        propertyTypes.Add(new KeyValuePair<short, string>(2, "产品属性"));
-                        propertyTypes.Add(new KeyValuePair<short, string>(3, "商品属性"));
-                        propertyTypes.Add(new KeyValuePair<short, string>(4, "其他属性"));
+                        propertyTypes.Add(new KeyValuePair<short, string>((short)PropertyType.ProductSerial, "产品系列属性"));
+                        propertyTypes.Add(new KeyValuePair<short, string>((short)PropertyType.Product, "产品属性"));
+                        propertyTypes.Add(new KeyValuePair<short, string>((short)PropertyType.SKU, "商品属性"));
+                        propertyTypes.Add(new KeyValuePair<short, string>((short)PropertyType.Other, "其他属性"));
                     }
                 }
                 return propertyTypes;
@@ -342,10 +342,10 @@ namespace Selnotec.Domain.Model.Products
                 {
                     if (inputModes.Count == 0)
                     {
-                        inputModes.Add(new KeyValuePair<short, string>(1, "单选（下拉列表）"));
-                        inputModes.Add(new KeyValuePair<short, string>(2, "多选"));
-                        inputModes.Add(new KeyValuePair<short, string>(3, "单行文本"));
-                        inputModes.Add(new KeyValuePair<short, string>(4, "多行文本"));
+                        inputModes.Add(new KeyValuePair<short, string>(DropDownListMode, "单选（下拉列表）"));
+                        inputModes.Add(new KeyValuePair<short, string>(CheckBoxMode, "多选"));
+                        inputModes.Add(new KeyValuePair<short, string>(TextBoxMode, "单行文本"));
+                        inputModes.Add(new KeyValuePair<short, string>(MultiTextBoxMode, "多行文本"));
                     }
                 }
                 return inputModes;

@@ -111,9 +111,9 @@ namespace Selnotec.Domain.Model.Suppliers
         public void Approve(int invoiceId, string approver)
         {
             this.ValidateInvoice(invoiceId);
-            // Approval writes state 1. The existence check runs first, so an unknown id throws
+            // Approval writes the approved state. The existence check runs first, so an unknown id throws
             // instead of updating nothing.
-            repos.UpdateState(invoiceId, 1, approver);
+            repos.UpdateState(invoiceId, SupplierInvoice.STATE_APPROVED, approver);
 
         }
 
@@ -125,8 +125,8 @@ namespace Selnotec.Domain.Model.Suppliers
         public void Cancel(int invoiceId, string approver)
         {
             this.ValidateInvoice(invoiceId);
-            // Cancelling writes state -1, after the same existence check as Approve.
-            repos.UpdateState(invoiceId, -1, approver);
+            // Cancelling writes the cancelled state, after the same existence check as Approve.
+            repos.UpdateState(invoiceId, SupplierInvoice.STATE_CANCEL, approver);
         }
         /// <summary>
         /// 根据id获取发票
