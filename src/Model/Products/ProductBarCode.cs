@@ -51,8 +51,7 @@ namespace Selnotec.Domain.Model.Products
         /// <returns>去除字母的条形码</returns>
         private static string CharacterToNumber(string productItemCode)
         {
-            string itemCode = productItemCode;
-            char[] itemCodeChar = itemCode.ToCharArray();
+            char[] itemCodeChar = productItemCode.ToCharArray();
 
             // Only positions 1, 5, 6 and 7 are widened to two digits. Positions 0, 2, 3 and 4 must
             // already be digits, or the check digit parse fails.
@@ -73,17 +72,16 @@ namespace Selnotec.Domain.Model.Products
         /// <returns>去除单字母的条形码SKU</returns>
         private static string SingleToDouble(char singleCode)
         {
-            char code = singleCode;
             // Capital letters map to 10 through 35, so 'A' gives "10" and 'Z' gives "35". Other
             // characters are prefixed with '0', so '7' gives "07". Lowercase letters also get a
             // '0' prefix and later fail to parse.
-            if ((code) >= 'A' && (code) <= 'Z')
+            if (singleCode >= 'A' && singleCode <= 'Z')
             {
-                int i = 10 + ((int)code - (int)'A');
+                int i = 10 + (singleCode - 'A');
                 return i.ToString();
             }
             
-            return "0" + code;
+            return "0" + singleCode;
         }
 
         /// <summary>
@@ -93,9 +91,7 @@ namespace Selnotec.Domain.Model.Products
         /// <returns>校验码</returns>
         private static string GetVerifyCode(string code12)
         {
-
-            string barCode2 = code12;
-            char[] barCode = barCode2.ToCharArray();
+            char[] barCode = code12.ToCharArray();
 
             // The digits at odd indexes (1, 3, 5, 7, 9, 11) are weighted 3 and the digits at even
             // indexes are weighted 1.
@@ -106,11 +102,10 @@ namespace Selnotec.Domain.Model.Products
             
             // The check digit brings the weighted sum up to a multiple of 10. For example, a sum
             // of 87 gives 7 and then 10 - 7 = 3, while a sum of 90 gives "0".
-            int ii = (sum1 + sum2) % 10;
-            if (ii == 0) return "0";
+            int remainder = (sum1 + sum2) % 10;
+            if (remainder == 0) return "0";
             
-            ii = 10 - (ii);
-            return ii.ToString();
+            return (10 - remainder).ToString();
         }
 
     }

@@ -66,17 +66,12 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
                 cons.Evaluate(newContext);
                 if (newContext.Matches.Contains(cartItem))
                 {
-                    Product pro = cartItem.Product;
                     // The discount is a fixed amount off the unit price, scaled by quantity for
                     // the totals. For example, 10 off with 3 units adds 30.
-                    pro.SalePrice -= bd.Discount;
-                    totalDis += bd.Discount * pro.Amount;
-                    cartItem.Product = pro;
+                    cartItem.Product.SalePrice -= bd.Discount;
+                    totalDis += bd.Discount * cartItem.Product.Amount;
                     cartItem.Promotees.Add(new PromotionInfo(bd) { Discount = bd.Discount * cartItem.Product.Amount });
                 }
-                // Writes the item back so the list slot holds the modified item.
-                cart.Items[i] = cartItem;
-                
             }
             cart.BuyDiscount += totalDis;
         }
@@ -121,7 +116,6 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
                         isEffect = true;
                     }
                 }
-                cart.Items[i] = cartItem;
             }
             //超出购买商品数量的特殊商品加上去。商品金额总数加超出数超出后才有A集合里面的商品提示
             if(overNumCartItem != null)

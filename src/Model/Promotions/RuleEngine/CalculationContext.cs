@@ -70,7 +70,7 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
         {
             // Sums price times quantity for every present, e.g. two presents at 30x1 and 20x2 give
             // 70.
-            decimal sum = new decimal(0);
+            decimal sum = 0m;
             foreach (Present present in cart.Presents)
             {
                 // Assumes every present has a selected product; an unselected present throws here.

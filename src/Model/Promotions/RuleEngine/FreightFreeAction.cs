@@ -33,11 +33,11 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
 
         public void Act(ICalculationContext context, Cart cart)
         {
-            decimal prefix=cart.Freight;
+            decimal previousFreight=cart.Freight;
             cart.Freight = 0;
             cart.FreeFreightBalance=0;
             // The discount recorded is the freight charged before it was set to zero.
-            cart.Promotees.Add(new PromotionInfo(context.Promotion) { Discount = prefix });
+            cart.Promotees.Add(new PromotionInfo(context.Promotion) { Discount = previousFreight });
         }
 
         public void Suggest(ICalculationContext context, Cart cart)

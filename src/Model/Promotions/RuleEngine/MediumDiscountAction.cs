@@ -77,7 +77,7 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
             }
 
             //计算优惠金额的总值
-            decimal discountAmount = totalAmount * ((decimal)1 - discountRate);
+            decimal discountAmount = totalAmount * (1m - discountRate);
 
             //去除最低金额，保留2位小数
             discountAmount = Decimal.Round(discountAmount, 2);

@@ -121,12 +121,7 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine
             {
                 if (t.Product.SKU == item.Product.SKU && t.Product.Price == item.Product.Price)
                 {
-                    // Product is copied out, changed and written back, so this also works if
-                    // Product is a value type.
-                    Product p = t.Product;
-                    p.Amount += item.Product.Amount;
-                    t.Product = p;
-
+                    t.Product.Amount += item.Product.Amount;
                 }
                 else
                 {

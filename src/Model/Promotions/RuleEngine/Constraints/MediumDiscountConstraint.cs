@@ -45,16 +45,14 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine.Constraints
             {
                 // The qualifying items are written directly into context.Matches; there is no
                 // copy.
-                ICollection<CartItem> temp = context.Matches;
-                int tempAmount = 0;
+                ICollection<CartItem> matches = context.Matches;
                 foreach ( var item in context.Cart.Items)
                 {
                     // Only items that are not special offers and are not yet promoted by another
                     // rule are matched.
                     if (!item.Product.IsSpecial && item.Promotees.Count == 0)
                     {
-                        temp.Add(item);
-                        tempAmount += item.Product.Amount;
+                        matches.Add(item);
                     }
                 }
             }

@@ -46,8 +46,6 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine.Constraints
             {
                 // Items added here are the ones the VIP discount will apply to.
                 var matches = context.Matches;
-                // Amount is summed but never read, so the result depends only on the level lookup.
-                var amount = 0;
                 foreach (CartItem item in context.Cart.Items)
                 {
                     // Special products and items already holding a promotee are left out, so the
@@ -56,7 +54,6 @@ namespace Selnotec.Domain.Model.Promotions.RuleEngine.Constraints
                         && item.Promotees.Count == 0)
                     {
                         matches.Add(item);
-                        amount += item.Product.Amount;
                     }
                 }
             }
