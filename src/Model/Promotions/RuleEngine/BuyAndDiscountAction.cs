@@ -5,7 +5,7 @@ using Selnotec.Domain.Model.Promotions.RuleEngine.Constraints;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine
 {
-     internal partial class BuyAndDiscountAction : IAction
+     internal class BuyAndDiscountAction : IAction
     {
         private readonly BuyAndDiscountPromotion bd;
         public BuyAndDiscountAction(BuyAndDiscountPromotion bd)

@@ -4,7 +4,7 @@ using Selnotec.Util.Extensions;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine
 {
-    internal partial class ReachAndPresentAction : IAction
+    internal class ReachAndPresentAction : IAction
     {
         private readonly ReachAndPresentPromotion rp;
         public ReachAndPresentAction(ReachAndPresentPromotion rp)

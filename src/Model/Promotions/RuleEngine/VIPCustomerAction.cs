@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine
 {
-     internal partial class VIPCustomerAction : IAction
+     internal class VIPCustomerAction : IAction
     {
         private readonly VIPCustomerPromotion vipCustomerPromotion;
         public VIPCustomerAction(VIPCustomerPromotion vipCustomerPromotion)

@@ -2,7 +2,7 @@ using Selnotec.Common;
 
 namespace Selnotec.Domain.Model.Promotions.RuleEngine.Actions.Targets
 {
-    public partial class NullTarget : ITarget
+    public class NullTarget : ITarget
     {
         public ITarget Each()
         {
