@@ -61,9 +61,9 @@ namespace Selnotec.Domain.Model.Promotions
         public bool Contains(Product product)
         {
             // Category ids are compared as strings, so "027" does not match 27.
-            var cn = CategoryIds.Exists(definedCategoryId => product.Categories.Contains(definedCategoryId));
+            var isInCategories = CategoryIds.Exists(definedCategoryId => product.Categories.Contains(definedCategoryId));
             return ProductIdsForCategoryChange.Contains(product.Id) ||
-                   ProductIds.Contains(product.Id) || cn;
+                   ProductIds.Contains(product.Id) || isInCategories;
 
         }
 
